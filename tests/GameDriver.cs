@@ -75,6 +75,14 @@ namespace Scene2.Tests
             return BoxOf(area, (x, y) => match(At(frame, x, y)));
         }
 
+        /// <summary>
+        /// The box around the pixels of the whole frame in that colour.
+        /// </summary>
+        public static Rectangle BoxOf(Color[] frame, Color color)
+        {
+            return BoxOf(frame, new Rectangle(0, 0, Width, Height), c => c == color);
+        }
+
         public static int CountOf(Color[] frame, Rectangle area, Func<Color, bool> match)
         {
             int count = 0;

@@ -23,15 +23,6 @@ namespace Scene2.Tests
             }
         }
 
-        static int LeftmostOf(Color[] frame, Color color)
-        {
-            int left = int.MaxValue;
-            for (int i = 0; i < frame.Length; i++)
-                if (frame[i] == color)
-                    left = Math.Min(left, i % GameDriver.Width);
-            return left;
-        }
-
         [Fact]
         public void TheBarFillsTheTextBouncesToRestAndLeavesAndTheFillerCoversTheScreen()
         {
@@ -46,21 +37,25 @@ namespace Scene2.Tests
                 for (int i = 0; i < 5; i++)
                 {
                     game.Play(500);
-                    nearest = Math.Min(nearest, LeftmostOf(game.Frame(), barText));
+                    Rectangle text = GameDriver.BoxOf(game.Frame(), barText);
+                    Assert.False(text.IsEmpty);
+                    nearest = Math.Min(nearest, text.Left);
                 }
                 game.Play(2000);
                 Color[] frame = game.Frame();
                 Assert.Equal(filler, GameDriver.At(frame, 1279, 375));
-                int rest = LeftmostOf(frame, barText);
+                Rectangle resting = GameDriver.BoxOf(frame, barText);
+                Assert.False(resting.IsEmpty);
+                int rest = resting.Left;
                 game.Play(500);
-                Assert.Equal(rest, LeftmostOf(game.Frame(), barText));
+                Assert.Equal(rest, GameDriver.BoxOf(game.Frame(), barText).Left);
                 Assert.True(nearest < rest && rest < GameDriver.Width, $"nearest {nearest}, rest {rest}");
 
                 // From 15 s the text leaves to the right and the filler zooms.
                 game.Play(5300);
                 Assert.Equal(1, game.currentScene);
                 frame = game.Frame();
-                Assert.Equal(int.MaxValue, LeftmostOf(frame, barText));
+                Assert.Equal(Rectangle.Empty, GameDriver.BoxOf(frame, barText));
                 foreach (Point p in new[] { new Point(0, 0), new Point(1279, 719), new Point(640, 360), new Point(0, 719) })
                     Assert.Equal(filler, GameDriver.At(frame, p.X, p.Y));
             }

@@ -25,11 +25,6 @@ namespace Scene2.Tests
             }
         }
 
-        static Rectangle BoxOf(Color[] frame, Color color)
-        {
-            return GameDriver.BoxOf(frame, new Rectangle(0, 0, GameDriver.Width, GameDriver.Height), c => c == color);
-        }
-
         [Fact]
         public void TheLinesWriteCodeFadeAndThenWriteMusicAndFade()
         {
@@ -41,19 +36,19 @@ namespace Scene2.Tests
                 game.SkipTo(3);
                 game.Play(5500);
                 Color[] frame = game.Frame();
-                Rectangle code = BoxOf(frame, Color.White);
+                Rectangle code = GameDriver.BoxOf(frame, Color.White);
                 Assert.InRange(code.Left, 425, 440);
                 Assert.InRange(code.Right, 845, 860);
-                Assert.False(Rectangle.Intersect(BoxOf(frame, Color.White), leftOfO).IsEmpty);
+                Assert.False(Rectangle.Intersect(GameDriver.BoxOf(frame, Color.White), leftOfO).IsEmpty);
 
                 game.Play(5400);
                 frame = game.Frame();
-                Assert.Equal(Rectangle.Empty, BoxOf(frame, Color.White));
+                Assert.Equal(Rectangle.Empty, GameDriver.BoxOf(frame, Color.White));
                 Assert.All(frame, c => Assert.Equal(background, c));
 
                 game.Play(3000);
                 frame = game.Frame();
-                Rectangle music = BoxOf(frame, Color.White);
+                Rectangle music = GameDriver.BoxOf(frame, Color.White);
                 Assert.InRange(music.Left, 370, 385);
                 Assert.InRange(music.Right, 885, 905);
                 for (int y = leftOfO.Top; y < leftOfO.Bottom; y++)
@@ -61,7 +56,7 @@ namespace Scene2.Tests
                         Assert.Equal(background, GameDriver.At(frame, x, y));
 
                 game.Play(5500);
-                Assert.Equal(Rectangle.Empty, BoxOf(game.Frame(), Color.White));
+                Assert.Equal(Rectangle.Empty, GameDriver.BoxOf(game.Frame(), Color.White));
             }
         }
     }
