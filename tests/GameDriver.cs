@@ -23,6 +23,16 @@ namespace Scene2.Tests
             RunOneFrame();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            // What this game left to its finalizers must not be finalized while the next test's
+            // game creates its window and device: under load that left the next window
+            // destroyed, so its back buffer read as undefined pixels.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
+
         /// <summary>
         /// Feeds ms milliseconds of game time in frames of frameMs.
         /// </summary>
