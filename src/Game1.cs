@@ -75,6 +75,7 @@ namespace Scene2
                         scene1.isAnimatingLoadingBarText = true;
                     if (Cue(before, 15000))
                     {
+                        scene1.isAnimatingLoadingBarText = false;
                         scene1.isAnimatingLBarTxtRemove = true;
                         scene1.isAnimatingFillerZoom = true;
                     }

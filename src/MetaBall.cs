@@ -140,8 +140,10 @@ namespace Scene2
             g.SetRenderTarget(null);
 
             texTarget = rndTarget;
-            // Reads the render target back to the CPU every frame, and allocates a new texture
-            // each time.
+            // Reads the render target back to the CPU every frame into a new texture, so the last
+            // frame's texture is disposed first.
+            if (texTarget2 != null)
+                texTarget2.Dispose();
             thresholdMod(ref texTarget, g, lowLimit, highLimit, out texTarget2);
 
             g.SetRenderTarget(rndTarget);
@@ -183,13 +185,11 @@ namespace Scene2
 
             for (int i = 0; i < inTex.Width * inTex.Height; i++)
             {
-                // Alpha exactly equal to tMin or tMax matches no branch and keeps its original
-                // color.
                 if (color[i].A < tMin)
                     color[i] = Color.Transparent;
-                else if (color[i].A > tMin && color[i].A < tMax)
+                else if (color[i].A >= tMin && color[i].A < tMax)
                     color[i] = Color.Gray;
-                else if (color[i].A > tMax)
+                else if (color[i].A >= tMax)
                 {
                     color[i] = Color.LightGreen;
                     // LightGreen is fully opaque, so alpha is lowered after assignment to make the

@@ -173,11 +173,11 @@ namespace Scene2 {
 				}
 			}
 			
-			// Positive velocity moves the text left. Each update adds 0.15 leftward, and crossing
-			// the bar's left edge reverses it minus 0.1, so every bounce is weaker.
+			// Positive velocity moves the text left. Each update adds 0.15 leftward, and moving
+			// past the bar's left edge reverses it minus 0.1, so every bounce is weaker.
 			if (isanimatingLoadingBarText && loadingbarTextTimeTicks < loadingbarTextAnimateTicks) {
 				//Bouncy bouncy fun fun
-				if (loadingbarTextPos.X < loadingbarBasePos.X) {
+				if (loadingbarTextPos.X < loadingbarBasePos.X && loadingbarTextVelocity > 0) {
 					loadingbarTextVelocity = -(loadingbarTextVelocity - loadingbarTextBounceReduction);
 				}
 				loadingbarTextVelocity += 0.15f;
@@ -186,8 +186,8 @@ namespace Scene2 {
 				loadingbarTextPos.X -= loadingbarTextVelocity;
 				loadingbarTimeTicks = gametime.ElapsedGameTime.Milliseconds;
 
-				//End the loading bar text anim when the velocity is almost 0
-				if (loadingbarTextVelocity < 0.5f && loadingbarTextVelocity > -0.5) {
+				//End the loading bar text anim when the velocity is almost 0 on the bar
+				if (loadingbarTextVelocity < 0.5f && loadingbarTextVelocity > -0.5 && loadingbarTextPos.X <= loadingbarBasePos.X) {
 					isanimatingLoadingBarText = false;
 				}
 			}
@@ -207,7 +207,7 @@ namespace Scene2 {
 						loadingbarFillerPos.Height += loadingbarFillerSpeed * 4;
 					}
 					else {
-						isanimatingLoadingBar = false;
+						isanimatingFillerZoom = false;
 					}
 				}
 				loadingbarTimeTicks = gametime.ElapsedGameTime.Milliseconds;
@@ -273,7 +273,7 @@ namespace Scene2 {
         public void Draw(GraphicsDevice graphics, SpriteBatch spriteBatch) {
             // The black overlay is drawn last, tinted by blendColor, so it covers everything until
             // the fade ends.
-            spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
             spriteBatch.Draw(backgroundTex, new Vector2(0, 0), Color.White);
             spriteBatch.Draw(lensTex, lensPos, Color.White);
 			spriteBatch.Draw(trashcanTex, trashcanPos, trashcanRect, Color.White, trashcanRotation, trashcanOrigin, SpriteEffects.None, 0);

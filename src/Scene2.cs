@@ -713,7 +713,7 @@ namespace Scene2
                     bitByteDrawColor.R = bitByteDrawColor.G = bitByteDrawColor.B = bitByteDrawColor.A -= 1;
                     if (bitByteDrawColor.R >= 255)
                     {
-                        isanimatingLogoFadeIn = false;
+                        isanimatingLogoFadeOut = false;
                         isShowingLogo = false;
                     }
 

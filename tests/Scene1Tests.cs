@@ -11,6 +11,9 @@ namespace Scene2.Tests
         static readonly Color background = new Color(0x3a, 0x5f, 0x8a);
         static readonly Color filler = new Color(0xe0, 0x60, 0x20);
         static readonly Color barText = new Color(0xd0, 0x40, 0x70);
+        static readonly Color caption = new Color(0xe0, 0xc0, 0x40);
+        // The row of the bar and of the text bouncing on it.
+        static readonly Rectangle textRow = new Rectangle(0, 360, GameDriver.Width, 40);
 
         [Fact]
         public void TheBlackOverlayFadesOutToShowTheScene()
@@ -24,40 +27,54 @@ namespace Scene2.Tests
         }
 
         [Fact]
-        public void TheBarFillsTheTextBouncesToRestAndLeavesAndTheFillerCoversTheScreen()
+        public void TheBarFillsTheTextBouncesInAndLeavesAndTheFillerCoversTheScreen()
         {
             using (GameDriver game = new GameDriver())
             {
                 game.Play(4200);
                 Assert.Equal(background, GameDriver.At(game.Frame(), 1279, 375));
 
-                // The text comes in at 9 s and swings past its rest before settling.
+                // The text comes in at 9 s and falls back onto the bar's left end after each
+                // bounce, until it leaves at 15 s.
                 game.Play(5300);
-                int nearest = int.MaxValue;
-                for (int i = 0; i < 5; i++)
+                int bar = GameDriver.BoxOf(game.Frame(), caption).Left;
+                int landings = 0;
+                bool up = true;
+                for (int t = 9500; t < 14900; t += 16)
                 {
-                    game.Play(500);
-                    Rectangle text = GameDriver.BoxOf(game.Frame(), barText);
+                    game.Play(16);
+                    Rectangle text = GameDriver.BoxOf(game.Frame(), textRow, c => c == barText);
                     Assert.False(text.IsEmpty);
-                    nearest = Math.Min(nearest, text.Left);
+                    if (up && text.Left <= bar + 5)
+                        landings++;
+                    up = text.Left <= bar + 5 ? false : up || text.Left >= bar + 30;
                 }
-                game.Play(2000);
-                Color[] frame = game.Frame();
-                Assert.Equal(filler, GameDriver.At(frame, 1279, 375));
-                Rectangle resting = GameDriver.BoxOf(frame, barText);
-                Assert.False(resting.IsEmpty);
-                int rest = resting.Left;
-                game.Play(500);
-                Assert.Equal(rest, GameDriver.BoxOf(game.Frame(), barText).Left);
-                Assert.True(nearest < rest && rest < GameDriver.Width, $"nearest {nearest}, rest {rest}");
+                Assert.True(landings >= 3, $"{landings} landings");
+                Assert.Equal(filler, GameDriver.At(game.Frame(), 1279, 375));
 
                 // From 15 s the text leaves to the right and the filler zooms.
-                game.Play(5300);
+                game.Play(4900);
                 Assert.Equal(1, game.currentScene);
-                frame = game.Frame();
+                Color[] frame = game.Frame();
                 Assert.Equal(Rectangle.Empty, GameDriver.BoxOf(frame, barText));
                 foreach (Point p in new[] { new Point(0, 0), new Point(1279, 719), new Point(640, 360), new Point(0, 719) })
                     Assert.Equal(filler, GameDriver.At(frame, p.X, p.Y));
+            }
+        }
+
+        [Fact]
+        public void TheBouncingTextComesToRestOnTheBar()
+        {
+            using (GameDriver game = new GameDriver())
+            {
+                // Left to bounce from the start, it settles long before the 15 s cue.
+                game.scene1.isAnimatingLoadingBarText = true;
+                game.Play(14000);
+                Color[] frame = game.Frame();
+                int bar = GameDriver.BoxOf(frame, caption).Left;
+                Assert.Equal(bar, GameDriver.BoxOf(frame, textRow, c => c == barText).Left);
+                game.Play(500);
+                Assert.Equal(bar, GameDriver.BoxOf(game.Frame(), textRow, c => c == barText).Left);
             }
         }
 

@@ -1,5 +1,7 @@
 using System;
+using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 
 namespace Scene2.Tests
@@ -81,6 +83,13 @@ namespace Scene2.Tests
                 game.Play(260 * 16);
                 Assert.False(game.scene2.isShowingLogo);
                 Assert.Equal(0, GameDriver.CountOf(game.Frame(), above, logo));
+
+                // The fade-out has ended, so a later fade-in runs to full again.
+                Assert.False(game.scene2.isAnimatingLogoFadeOut);
+                game.scene2.isAnimatingLogoFadeIn = true;
+                game.Play(260 * 16);
+                Assert.False(game.scene2.isAnimatingLogoFadeIn);
+                Assert.True(GameDriver.CountOf(game.Frame(), logoRows, logo) > 10000);
             }
         }
 
@@ -126,6 +135,13 @@ namespace Scene2.Tests
 
                 game.Play(1000, 100);
                 game.Play(4500, 50);
+                // Each metaball step thresholds into a new texture and releases the last one.
+                object metaballs = game.scene2.GetType().GetField("metaballs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game.scene2);
+                FieldInfo thresholded = metaballs.GetType().GetField("texTarget2", BindingFlags.NonPublic | BindingFlags.Instance);
+                Texture2D last = (Texture2D)thresholded.GetValue(metaballs);
+                game.Play(50, 50);
+                Assert.True(last.IsDisposed);
+                Assert.False(((Texture2D)thresholded.GetValue(metaballs)).IsDisposed);
                 Color[] frame = game.Frame();
                 Color border = GameDriver.At(frame, 1129, 10);
                 Color inside = GameDriver.At(frame, 1135, 10);
