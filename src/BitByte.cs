@@ -46,7 +46,7 @@ namespace Scene2
             get { return movingFlagTex; }
         }
 
-        Helper.Helper h = new Helper.Helper(1f);
+        Helper.Helper helper = new Helper.Helper(1f);
 
         int[] outMeshXoffsetArray  = new int[flagWidth * flagHeight];
         int[] outMeshYoffsetArray = new int[flagWidth * flagHeight];
@@ -205,9 +205,9 @@ namespace Scene2
             {
                 // Only the X phase array drives the displacement; the Y array is advanced but not
                 // read.
-                outMesh.m_vertices[i].Position.X = flagMesh.m_vertices[i].Position.X + h.Sin(outMeshXoffsetArray[i]) * 0.02f;
-                outMesh.m_vertices[i].Position.Y = flagMesh.m_vertices[i].Position.Y + h.Cos(outMeshXoffsetArray[i]) * 0.03f;
-                outMesh.m_vertices[i].Position.Z = flagMesh.m_vertices[i].Position.Z + h.Sin(outMeshXoffsetArray[i]) * 0.04f;
+                outMesh.m_vertices[i].Position.X = flagMesh.m_vertices[i].Position.X + helper.Sin(outMeshXoffsetArray[i]) * 0.02f;
+                outMesh.m_vertices[i].Position.Y = flagMesh.m_vertices[i].Position.Y + helper.Cos(outMeshXoffsetArray[i]) * 0.03f;
+                outMesh.m_vertices[i].Position.Z = flagMesh.m_vertices[i].Position.Z + helper.Sin(outMeshXoffsetArray[i]) * 0.04f;
 
                 // Stepping -2 degrees a frame makes the wave travel; wrapping below keeps the
                 // index within 0..359.
