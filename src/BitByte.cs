@@ -127,10 +127,10 @@ namespace Scene2
 
             for (int y = 0; y < 3; y++)
             {
-                float yVal = (float)(y)*m_cubeSpacing;
+                float yVal = y*m_cubeSpacing;
                 for (int x = 0; x < 3; x++)
                 {
-                    float xVal = (float)(x)*m_cubeSpacing;
+                    float xVal = x*m_cubeSpacing;
                                         
                     // Cubes lie on a 3x3 grid 0.35 apart, rows going down, all shifted by
                     // cubesPos; index is x + y*3, so index 8 is the bottom right cube.
