@@ -149,23 +149,23 @@ namespace Scene2
             
             rndTarget = new RenderTarget2D(graphics, pp.BackBufferWidth, pp.BackBufferHeight, true, graphics.DisplayMode.Format, DepthFormat.Depth24);
             rndTarget2 = new RenderTarget2D(graphics, pp.BackBufferWidth, pp.BackBufferHeight, true, graphics.DisplayMode.Format, DepthFormat.Depth24);
-            for (int x = 0; x < 50; x++)
+            for (int x = 0; x < flagHeight; x++)
             {
-                for (int y = 0; y < 50; y++)
+                for (int y = 0; y < flagWidth; y++)
                 {
                     // The phase grows 30 degrees per column step and 10 per row step, e.g. y=2,
                     // x=1 gives 70, which makes the diagonal wave.
-                    outMeshXoffsetArray[y + (x * 50)] =  (y * outMeshXoffsetStep * PosNegDirection) + (x * outMeshYoffsetStep * PosNegDirection);
-                    outMeshYoffsetArray[y + (x * 50)] =  (x * outMeshYoffsetStep * PosNegDirection);
+                    outMeshXoffsetArray[y + (x * flagWidth)] =  (y * outMeshXoffsetStep * PosNegDirection) + (x * outMeshYoffsetStep * PosNegDirection);
+                    outMeshYoffsetArray[y + (x * flagWidth)] =  (x * outMeshYoffsetStep * PosNegDirection);
                     // Offsets are kept in 0..359 since they are used as degrees for the Helper
                     // sine table.
-                    while (outMeshXoffsetArray[y + (x * 50)] < 0)
-                        outMeshXoffsetArray[y + (x * 50)] += 360;
-                    outMeshXoffsetArray[y + (x * 50)] %=360;
+                    while (outMeshXoffsetArray[y + (x * flagWidth)] < 0)
+                        outMeshXoffsetArray[y + (x * flagWidth)] += 360;
+                    outMeshXoffsetArray[y + (x * flagWidth)] %=360;
 
-                    while (outMeshYoffsetArray[y + (x * 50)] < 0)
-                        outMeshYoffsetArray[y + (x * 50)] += 360;
-                    outMeshYoffsetArray[y + (x * 50)] %= 360;
+                    while (outMeshYoffsetArray[y + (x * flagWidth)] < 0)
+                        outMeshYoffsetArray[y + (x * flagWidth)] += 360;
+                    outMeshYoffsetArray[y + (x * flagWidth)] %= 360;
                 }
             }
 		}
