@@ -67,7 +67,7 @@ namespace Scene2 {
 		Vector2 lensPos = new Vector2(600, 350);
 		Vector2 lensMoveVector = new Vector2(1, 3);
         private float lensUpdateTimeTick = lensUpdateTime;
-        private float sceneFaceInTimeTicks = sceneFadeInTime;
+        private float sceneFadeInTimeTicks = sceneFadeInTime;
 
 		Color[] lensColors = new Color[(lensDiameter * lensDiameter)];
 		Lens lensEffect = new Lens(lensDiameter, magnificationFactor, false);
@@ -128,10 +128,10 @@ namespace Scene2 {
 			trashcanTimeTicks -= gametime.ElapsedGameTime.Milliseconds;
 			loadingbarTimeTicks -= gametime.ElapsedGameTime.Milliseconds;
 			lensUpdateTimeTick -= gametime.ElapsedGameTime.Milliseconds;
-            sceneFaceInTimeTicks -= gametime.ElapsedGameTime.Milliseconds;
+            sceneFadeInTimeTicks -= gametime.ElapsedGameTime.Milliseconds;
 
 			//Scene fade in/out
-			if(isanimatingFadeIn && sceneFaceInTimeTicks <= 0) {
+			if(isanimatingFadeIn && sceneFadeInTimeTicks <= 0) {
                 byte factor = 1;
                 blendColor.R -= factor;
                 blendColor.G -= factor;
