@@ -26,7 +26,7 @@ namespace Scene2 {
 		public Vector2 rotOrigin = new Vector2(0, 0);
 		public float rotateHeight;
 
-		private int showCapYMAX = 1300, showCapYMIN = -10;
+		private int showCapXMAX = 1300, showCapXMIN = -10;
 
 		/// <summary>
 		/// The builder is shared, not copied. Its length must not change after Init, because Update
@@ -123,7 +123,7 @@ namespace Scene2 {
 		public void Draw(SpriteBatch spriteBatch) {
 			for (int i = 0; i < chars.Length; i++) {
 				// Only characters whose X lies between -10 and 1300 are drawn.
-				if (charPos[i].X > showCapYMIN && charPos[i].X < showCapYMAX) {
+				if (charPos[i].X > showCapXMIN && charPos[i].X < showCapXMAX) {
 					spriteBatch.DrawString(spriteFont, chars[i].ToString(), charPos[i], charColor[i], charRotationIndex[i], rotOrigin, 1, SpriteEffects.None, 1);
 				}
 			}
