@@ -55,9 +55,9 @@ namespace Scene2
         public int highLimit = 120;
         float velocMultiplyer = 0.8f;
 
-        public MetaBall(ContentManager Content, GraphicsDevice g, SpriteBatch sp)
+        public MetaBall(ContentManager content, GraphicsDevice g, SpriteBatch sp)
         {		
-            GreenBall = Content.Load<Texture2D>("Metaballs\\GreenBall");
+            GreenBall = content.Load<Texture2D>("Metaballs\\GreenBall");
             for (int i = 0; i < rndNumberMetaballs; i++)
             {
                 PosMetaBalls.Add(new Vector2(0, sceneHeight));

@@ -32,8 +32,8 @@ namespace Scene2 {
 		/// The builder is shared, not copied. Its length must not change after Init, because Update
 		/// and Draw index the per-character arrays by chars.Length.
 		/// </summary>
-		public SinusTextScroller(SpriteFont SpriteFont, Color fontColor, ref StringBuilder scrollerText) {
-			spriteFont = SpriteFont;
+		public SinusTextScroller(SpriteFont font, Color fontColor, ref StringBuilder scrollerText) {
+			spriteFont = font;
 			chars = scrollerText;
 			color = fontColor;
 			color.A = 255;
