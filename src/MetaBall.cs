@@ -67,7 +67,6 @@ namespace Scene2
                 SizeMetaBalls.Add(rnd.Next(130, GreenBall.Width));
             }
 
-            PresentationParameters pp = g.PresentationParameters;
             rndTarget = new RenderTarget2D(g, sceneWidth, sceneHeight, true, g.DisplayMode.Format, DepthFormat.Depth24);
 
             // Two pixels larger so the frame, drawn at offset (-1,-1), has a one-pixel border all
@@ -162,7 +161,7 @@ namespace Scene2
         {
             if (texFrame != null)
             {
-                spriteBatch.Draw(texFrame, new Vector2(sceneOffset.X, sceneOffset.Y) + new Vector2(-1, -1), fadeInFrameColor);
+                spriteBatch.Draw(texFrame, sceneOffset + new Vector2(-1, -1), fadeInFrameColor);
             }
             if (texFinishedBlobs != null)
             {
@@ -173,8 +172,8 @@ namespace Scene2
         private void thresholdMod(ref Texture2D inTex, GraphicsDevice g, int tMin, int tMax, out Texture2D outTex)
         {
             //Prepare Threshold
-            tMin = (int)MathHelper.Clamp(tMin, 0, 255);
-            tMax = (int)MathHelper.Clamp(tMax, 0, 255);
+            tMin = MathHelper.Clamp(tMin, 0, 255);
+            tMax = MathHelper.Clamp(tMax, 0, 255);
 
             //Create Texture
             outTex = new Texture2D(g, inTex.Width, inTex.Height);
