@@ -22,7 +22,7 @@ namespace Scene2
         /// Fixed seed, so the blob sizes, speeds and steering jitter repeat on every run.
         /// </summary>
         private Random rnd = new Random(80);
-        private int rndNumberMetaballs = 20;
+        private int numberMetaballs = 20;
 
         RenderTarget2D rndTarget;
         Texture2D texTarget;
@@ -58,7 +58,7 @@ namespace Scene2
         public MetaBall(ContentManager content, GraphicsDevice g, SpriteBatch sp)
         {		
             GreenBall = content.Load<Texture2D>("Metaballs\\GreenBall");
-            for (int i = 0; i < rndNumberMetaballs; i++)
+            for (int i = 0; i < numberMetaballs; i++)
             {
                 PosMetaBalls.Add(new Vector2(0, sceneHeight));
                 VelocMetaBalls.Add(new Vector2((float)rnd.NextDouble() * velocMultiplyer, (float)rnd.NextDouble()));
