@@ -186,9 +186,9 @@ namespace Scene2
             {
                 if (color[i].A < tMin)
                     color[i] = Color.Transparent;
-                else if (color[i].A >= tMin && color[i].A < tMax)
+                else if (color[i].A < tMax)
                     color[i] = Color.Gray;
-                else if (color[i].A >= tMax)
+                else
                 {
                     color[i] = Color.LightGreen;
                     // LightGreen is fully opaque, so alpha is lowered after assignment to make the
