@@ -44,9 +44,13 @@ namespace Scene2.Tests
                     game.Play(16);
                     Rectangle text = GameDriver.BoxOf(game.Frame(), textRow, c => c == barText);
                     Assert.False(text.IsEmpty);
-                    if (up && text.Left <= bar + 5)
+                    bool onBar = text.Left <= bar + 5;
+                    if (up && onBar)
                         landings++;
-                    up = text.Left <= bar + 5 ? false : up || text.Left >= bar + 30;
+                    if (onBar)
+                        up = false;
+                    else if (text.Left >= bar + 30)
+                        up = true;
                 }
                 Assert.True(landings >= 3, $"{landings} landings");
                 Assert.Equal(filler, GameDriver.At(game.Frame(), 1279, 375));
